@@ -1,0 +1,170 @@
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.Resources;
+using System.Runtime.CompilerServices;
+
+namespace mBEbrowser.Properties
+{
+	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0"), DebuggerNonUserCode]
+	internal class Resources
+	{
+		private static ResourceManager resourceMan;
+
+		private static CultureInfo resourceCulture;
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static ResourceManager ResourceManager
+		{
+			get
+			{
+				if (object.ReferenceEquals(resourceMan, null))
+				{
+					resourceMan = new ResourceManager("mBEbrowser.Properties.Resources", typeof(Resources).Assembly);
+				}
+				return resourceMan;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static CultureInfo Culture
+		{
+			get
+			{
+				return resourceCulture;
+			}
+			set
+			{
+				resourceCulture = value;
+			}
+		}
+
+		internal static string CSS_default
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("CSS_default", resourceCulture);
+			}
+		}
+
+		internal static Bitmap document
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("document", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap empty
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("empty", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap folder
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("folder", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap folder_open
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("folder_open", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static string JS_flexcroll
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("JS_flexcroll", resourceCulture);
+			}
+		}
+
+		internal static string JS_flexcroll2
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("JS_flexcroll2", resourceCulture);
+			}
+		}
+
+		internal static string JS_gradient
+		{
+			get
+			{
+				return Resources.ResourceManager.GetString("JS_gradient", resourceCulture);
+			}
+		}
+
+		internal static Bitmap kapky
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("kapky", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap pes
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("pes", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap vscrollbasebot
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("vscrollbasebot", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap vscrollbasetop
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("vscrollbasetop", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap vscrollerbot
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("vscrollerbot", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal static Bitmap vscrollertop
+		{
+			get
+			{
+				object @object = Resources.ResourceManager.GetObject("vscrollertop", resourceCulture);
+				return (Bitmap)@object;
+			}
+		}
+
+		internal Resources()
+		{
+		}
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+
+namespace MultiBankExplorer
+{
+    class MessageSend
+    {
+        internal struct COPYDATASTRUCT
+        {
+            internal int dwData;
+            internal int cbData;
+            internal int lpData;
+        }
+
+        /// <summary>
+        /// 74 is 0x4A, the Windows message number for WM_COPYDATA.
+        /// </summary>
+        static int WM_COPYDATA = 74;
+        internal static int WM_CLOSE = 0x0010;
+        [System.Runtime.InteropServices.DllImport("user32", EntryPoint = "SendMessageA")]
+        private static extern int SendMessage(IntPtr Hwnd, int wMsg, int wParam, int lParam);
+
+        /// <summary>
+        /// The handle is freed before the address is returned, so the object may be moved
+        /// afterwards, and ToInt32 assumes a 32-bit process.
+        /// </summary>
+        private int VarPtr(object e)
+        {
+            GCHandle GC = GCHandle.Alloc(e, GCHandleType.Pinned);
+            int GCH = GC.AddrOfPinnedObject().ToInt32();
+            GC.Free();
+            return GCH;
+        }
+
+        internal void SendWord(string word)
+        {
+            COPYDATASTRUCT CD;
+            CD = new COPYDATASTRUCT();
+            string st = word + "\0";
+            CD.dwData = 1351;
+            CD.lpData = this.VarPtr(st);
+            // cbData counts UTF-16 bytes including the trailing null, e.g. "abc" gives 4 chars * 2
+            // = 8.
+            CD.cbData = st.Length * 2;
+            // Nejprve vyhledame odpovedni okno.
+            EnumWindows ew = new EnumWindows();
+            ew.GetWindows();
+            EnumWindowsCollection ewc = ew.Items;
+            IntPtr hWnd = IntPtr.Zero;
+
+            // When several of these visible window titles match, the last one enumerated is used.
+            // With no match the handle stays zero.
+            foreach (EnumWindowsItem item in ewc)
+            {
+                if (item.Visible)
+                {
+                    switch (item.Text)
+                    {
+                        case "Hlavní menu":
+                        case "Menu hry":
+                        case "O Programu":
+                        case "Lehčí hry":
+                        case "Těžší hry":
+                            hWnd = item.Handle;
+                            break;
+                    }
+                }
+            }
+
+            Process[] prs = Process.GetProcessesByName("TelviLixMenu");
+
+            if (prs.Length > 0)
+            {
+                // One message is sent per running process, and all of them go to the same hWnd
+                // found above.
+                foreach (Process p in prs)
+                {
+                    SendMessage(hWnd, WM_COPYDATA, 0, this.VarPtr(CD));
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// eventConst is sent as the window message number to the main window of every process
+        /// named app, with both parameters zero.
+        /// </summary>
+        internal void SendEvent(string app, int eventConst)
+        {
+            EnumWindows ew = new EnumWindows();
+            ew.GetWindows();
+            EnumWindowsCollection ewc = ew.Items;
+            IntPtr hWnd = IntPtr.Zero;
+            Process[] prs = Process.GetProcessesByName(app);
+
+            if (prs.Length > 0)
+            {
+                foreach (Process p in prs)
+                {
+                    SendMessage(p.MainWindowHandle, eventConst, 0, 0);
+                }
+            }
+        }
+    }
+}
