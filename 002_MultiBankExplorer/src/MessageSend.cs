@@ -8,9 +8,9 @@ namespace MultiBankExplorer
     {
         internal struct COPYDATASTRUCT
         {
-            internal int dwData;
+            internal IntPtr dwData;
             internal int cbData;
-            internal int lpData;
+            internal IntPtr lpData;
         }
 
         /// <summary>
@@ -19,26 +19,31 @@ namespace MultiBankExplorer
         static int WM_COPYDATA = 74;
         internal static int WM_CLOSE = 0x0010;
         [System.Runtime.InteropServices.DllImport("user32", EntryPoint = "SendMessageA")]
-        private static extern int SendMessage(IntPtr Hwnd, int wMsg, int wParam, int lParam);
+        private static extern int SendMessage(IntPtr Hwnd, int wMsg, int wParam, IntPtr lParam);
 
         /// <summary>
         /// The handle is freed before the address is returned, so the object may be moved
-        /// afterwards, and ToInt32 assumes a 32-bit process.
+        /// afterwards.
         /// </summary>
-        private int VarPtr(object e)
+        private IntPtr VarPtr(object e)
         {
             GCHandle GC = GCHandle.Alloc(e, GCHandleType.Pinned);
-            int GCH = GC.AddrOfPinnedObject().ToInt32();
+            IntPtr GCH = GC.AddrOfPinnedObject();
             GC.Free();
             return GCH;
         }
 
         internal void SendWord(string word)
         {
+            SendWord("TelviLixMenu", word);
+        }
+
+        internal void SendWord(string app, string word)
+        {
             COPYDATASTRUCT CD;
             CD = new COPYDATASTRUCT();
             string st = word + "\0";
-            CD.dwData = 1351;
+            CD.dwData = (IntPtr)1351;
             CD.lpData = this.VarPtr(st);
             // cbData counts UTF-16 bytes including the trailing null, e.g. "abc" gives 4 chars * 2
             // = 8.
@@ -68,7 +73,7 @@ namespace MultiBankExplorer
                 }
             }
 
-            Process[] prs = Process.GetProcessesByName("TelviLixMenu");
+            Process[] prs = Process.GetProcessesByName(app);
 
             if (prs.Length > 0)
             {
@@ -98,9 +103,21 @@ namespace MultiBankExplorer
             {
                 foreach (Process p in prs)
                 {
-                    SendMessage(p.MainWindowHandle, eventConst, 0, 0);
+                    SendMessage(p.MainWindowHandle, eventConst, 0, IntPtr.Zero);
                 }
             }
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// Brings the main window of every process named app to the front.
+        /// </summary>
+        internal void BringAppToForward(string app)
+        {
+            foreach (Process p in Process.GetProcessesByName(app))
+                SetForegroundWindow(p.MainWindowHandle);
         }
     }
 }

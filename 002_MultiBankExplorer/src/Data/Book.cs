@@ -23,12 +23,12 @@ namespace MultiBankExplorer.Data
         }
 
         /// <summary>
-        /// Takes the part between the first backslash or dot and the next one, e.g. "Data\en.dat"
+        /// Takes the part between the first path separator or dot and the next one, e.g. "Data\en.dat"
         /// gives "en.xsl"; a name with neither character makes tokens[1] fail.
         /// </summary>
         internal string GetStyleSheetFileName()
         {
-            string[] tokens = fileName.Split('\\', '.');
+            string[] tokens = fileName.Split(System.IO.Path.DirectorySeparatorChar, '.');
             string styleSheetFileName = tokens[1];
             styleSheetFileName += ".xsl";
 
@@ -40,7 +40,7 @@ namespace MultiBankExplorer.Data
         /// </summary>
         internal string GetMiniStyleSheetFileName()
         {
-            string[] tokens = fileName.Split('\\', '.');
+            string[] tokens = fileName.Split(System.IO.Path.DirectorySeparatorChar, '.');
             string styleSheetFileName = tokens[1];
             styleSheetFileName += "Mini.xsl";
 

@@ -6,7 +6,6 @@ using System.Xml.Xsl;
 using System.Windows.Forms;
 using System.Media;
 using System.IO;
-using AudioDec;
 using MultiBankExplorer.Data;
 using TelviLix.Properties;
 
@@ -613,11 +612,11 @@ namespace MultiBankExplorer.Logic
             }
             if (!stylesheetFile.Exists || String.IsNullOrEmpty(content))
             {
-                stylesheetFile = new FileInfo(@"Settings\" + fileName);
+                stylesheetFile = new FileInfo("Settings" + Path.DirectorySeparatorChar + fileName);
 
                 if (stylesheetFile.Exists)
                 {
-                    content = DataFormater.ConvertToHtml(xmlData, @"Settings\" + fileName);
+                    content = DataFormater.ConvertToHtml(xmlData, "Settings" + Path.DirectorySeparatorChar + fileName);
                 }
             }
 

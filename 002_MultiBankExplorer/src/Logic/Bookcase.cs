@@ -115,7 +115,7 @@ namespace MultiBankExplorer.Logic {
             if (!fileInfo.Exists) {
                 // Falls back to the default file relative to the working directory when the user
                 // has no saved file.
-                filePath = @"Settings\Books.xml";
+                filePath = "Settings" + Path.DirectorySeparatorChar + "Books.xml";
             }
 
             fileInfo = new FileInfo(filePath);
@@ -314,7 +314,7 @@ namespace MultiBankExplorer.Logic {
         /// </summary>
         private void DetectNewBooks() {
             Book newBook;
-            DirectoryInfo directoryInfo = new DirectoryInfo(@"Dictionaries\");
+            DirectoryInfo directoryInfo = new DirectoryInfo("Dictionaries" + Path.DirectorySeparatorChar);
 
             //Adresar existuje
             if (directoryInfo.Exists) {
@@ -325,7 +325,7 @@ namespace MultiBankExplorer.Logic {
                     Boolean inBookcase = false;
 
                     newBook = new Book();
-                    newBook.FileName = @"Dictionaries\" + file.Name;
+                    newBook.FileName = "Dictionaries" + Path.DirectorySeparatorChar + file.Name;
                     string oppositeBook = "";
                     Boolean displayBlocks = true;
                     newBook.Name = DetectBook(newBook.FileName, ref oppositeBook, ref displayBlocks);
@@ -440,9 +440,9 @@ namespace MultiBankExplorer.Logic {
                 else {
                     // Get opposite from Active books
                     foreach (Book book in ActiveBooks) {
-                        // Takes the part between the first backslash and the following dot. For
+                        // Takes the part between the first path separator and the following dot. For
                         // "Dictionaries\ABCD.mbb" this gives "ABCD".
-                        string oppBookCode = book.FileName.Split(new char[] { '\\', '.' })[1];
+                        string oppBookCode = book.FileName.Split(new char[] { Path.DirectorySeparatorChar, '.' })[1];
                         if (currentBook.OppositeBookName == oppBookCode) {
                             oppositeBook = book;
                         }
@@ -451,7 +451,7 @@ namespace MultiBankExplorer.Logic {
                     // Get opposite from Available books if is not in Active
                     if (oppositeBook == null) {
                         foreach (Book book in AvailableBooks) {
-                            string oppBookCode = book.FileName.Split(new char[] { '\\', '.' })[1];
+                            string oppBookCode = book.FileName.Split(new char[] { Path.DirectorySeparatorChar, '.' })[1];
                             if (currentBook.OppositeBookName == oppBookCode) {
                                 oppositeBook = book;
                             }

@@ -156,7 +156,7 @@ namespace MultiBankExplorer.Presentation
         /// A keyword is added only if it has text other than whitespace. The translation may be
         /// empty, and the untrimmed text is stored.
         /// </summary>
-        private void newUserKeywordAddBtn_Click(object sender, EventArgs e)
+        protected virtual void newUserKeywordAddBtn_Click(object sender, EventArgs e)
         {
             if (!String.IsNullOrEmpty(newUserKeywordKeywordTxtBox.Text.Trim()))
             {

@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using MultiBankExplorer.Data;
-using MultiBankExplorer.Output;
 using TelviLix.Properties;
 using System.Globalization;
 
