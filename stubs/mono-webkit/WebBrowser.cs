@@ -2,7 +2,8 @@
 // (assembly mono-webkit, type Mono.WebKit.WebBrowser). A plain renderer: the page is parsed into a small element tree
 // (head, script, style and noscript dropped) and the body's text is painted into the WebBrowser control, one line per
 // table row or block element. No scripts run; no CSS is applied. What no caller uses throws NotSupportedException;
-// the calls Mono's WebBrowser makes on its own (Resize, Activate, Deactivate, FocusOut, Shutdown) do nothing.
+// the calls Mono's WebBrowser makes on its own (Resize, Activate, Deactivate, FocusOut, Shutdown) do nothing, and
+// Reload paints the kept page again.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -71,8 +72,9 @@ namespace Mono.WebKit
         public bool Back() { throw Node.No(); }
         public bool Forward() { throw Node.No(); }
         public void Home() { throw Node.No(); }
-        public void Reload() { throw Node.No(); }
-        public void Reload(ReloadOption option) { throw Node.No(); }
+        // Mono reloads every browser when a modal window disables the others: the page is kept and painted again.
+        public void Reload() { if (control != null) control.Invalidate(); }
+        public void Reload(ReloadOption option) { Reload(); }
         public void Stop() { throw Node.No(); }
         public void Go(int offset) { throw Node.No(); }
         public void Go(int offset, bool relative) { throw Node.No(); }
