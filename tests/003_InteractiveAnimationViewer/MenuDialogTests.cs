@@ -73,6 +73,32 @@ namespace ViewerTests
         }
 
         /// <summary>
+        /// A button shows its _over image on entering and releasing, its _down image while pressed
+        /// and its plain image after leaving; the dialog's background paint rounds its region.
+        /// </summary>
+        [Fact]
+        public void ButtonImagesSwapAndTheDialogIsRounded()
+        {
+            using (Form owner = new Form())
+            {
+                MenuDialog menu = ShowMenu(owner);
+                PictureBox box = (PictureBox)typeof(MenuDialog).GetField("anotherGamePictureBox", Private).GetValue(menu);
+                Func<string, object, int> shade = (method, args) =>
+                {
+                    typeof(Control).GetMethod(method, Private).Invoke(box, new[] { args });
+                    return ((System.Drawing.Bitmap)box.Image).GetPixel(1, 1).R;
+                };
+                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                Assert.Equal(new[] { 177, 120, 177, 255 }, new[] { shade("OnMouseEnter", EventArgs.Empty),
+                    shade("OnMouseDown", press), shade("OnMouseUp", press), shade("OnMouseLeave", EventArgs.Empty) });
+
+                menu.Refresh();
+                Assert.False(menu.Region.IsVisible(0, 0));
+                Assert.True(menu.Region.IsVisible(10, 10));
+            }
+        }
+
+        /// <summary>
         /// With the menu and the dictionary running, each action messages them through
         /// UnmanagedMethods (MessageSend over user32) and closes the owner; end of work also
         /// closes it when neither runs.
