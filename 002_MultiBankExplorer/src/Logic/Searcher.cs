@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using System.Xml;
 
 using MultiBankExplorer.Data;
 
@@ -126,16 +125,12 @@ namespace MultiBankExplorer.Logic
                 if (Path.GetExtension(book.FileName) != ".mbu")
                     continue;
 
-                XmlDocument document = new XmlDocument();
-                document.XmlResolver = null;
-                document.Load(book.FileName);
-                foreach (XmlNode node in document.GetElementsByTagName("Keyword"))
+                UserDict dictionary = new UserDict(book.FileName);
+                dictionary.LoadKeywords();
+                foreach (UserKeyword userKeyword in dictionary.UserDictionaryKeywords)
                 {
-                    if (Matches(node["Index"].InnerText))
+                    if (Matches(userKeyword.Index))
                     {
-                        UserKeyword userKeyword = new UserKeyword();
-                        userKeyword.Index = node["Index"].InnerText;
-                        userKeyword.Translation = node["Translation"].InnerText;
                         userKeyword.KeywordBook = book;
                         foundIndexes.Add(userKeyword);
                     }
