@@ -25,8 +25,28 @@ namespace MultiBankExplorer
             System.IO.Directory.SetCurrentDirectory(System.AppDomain.CurrentDomain.BaseDirectory);
             System.Windows.Forms.Application.EnableVisualStyles();
             bookcase = Bookcase.Instance;
+            OpenNewBooks();
             userDictionaries = new UserDictionaries();
             System.Windows.Forms.Application.Run(new Presentation.MainWindow());
+        }
+
+        /// <summary>
+        /// Each book file that Books.xml does not name is opened the way the Bookcase window opens
+        /// a closed book, ahead of the user dictionaries, and the bookcase is saved.
+        /// </summary>
+        internal static void OpenNewBooks()
+        {
+            if (bookcase.NewBooks.Count == 0) return;
+            foreach (Book book in bookcase.NewBooks)
+            {
+                book.Priority = (byte)bookcase.AvailableBooks.Count;
+                bookcase.AvailableBooks.Add(book);
+                bookcase.SelectedBook = book;
+                bookcase.MoveToActiveBooks();
+            }
+            for (int i = 0; i < bookcase.ActiveBooks.Count; i++)
+                ((Book)bookcase.ActiveBooks[i]).Priority = (byte)i;
+            bookcase.SaveBooks();
         }
     }
 }

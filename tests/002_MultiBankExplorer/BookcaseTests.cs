@@ -49,6 +49,26 @@ namespace MbeTests
         }
 
         [Fact]
+        public void NewBookFileIsOpenedAheadOfUserDictionariesAndSavedAtTheStart()
+        {
+            string encs02 = "Dictionaries" + Path.DirectorySeparatorChar + "encs02.mbb";
+            string mine = MbeSettings.SettingsDir + "User Dictionaries" + Path.DirectorySeparatorChar + "Mine.mbu";
+            Directory.CreateDirectory(Path.GetDirectoryName(mine));
+            File.WriteAllText(mine, "<UserDictionary><Language>cs</Language><Keywords /></UserDictionary>");
+            File.Copy(((Book)MbeApp.bookcase.ActiveBooks[0]).FileName, encs02);
+            Bookcase bookcase = MbeFolder.NewBookcase();
+            bookcase.ActiveBooks.Add(new Book { FileName = mine, Name = "Mine", Priority = 2 });
+            bookcase.ActiveUserBooksCount = 1;
+
+            MbeApp.OpenNewBooks();
+            Assert.Equal("English-Czech0,Czech-English1,English-Czech2,Mine3", Names(bookcase.ActiveBooks));
+            Assert.Equal("English-Czech0,Czech-English1,English-Czech2,Mine3", Names(MbeFolder.NewBookcase().ActiveBooks));
+            Assert.Empty(MbeApp.bookcase.NewBooks);
+            File.Delete(encs02);
+            File.Delete(mine);
+        }
+
+        [Fact]
         public void ThemeKeepsKeywordsSortedRefusesDuplicatesAndRemoves()
         {
             MbeApp.appSearcher.Search("pes", null);
