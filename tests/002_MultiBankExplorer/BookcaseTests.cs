@@ -52,13 +52,9 @@ namespace MbeTests
         public void NewBookFileIsOpenedAheadOfUserDictionariesAndSavedAtTheStart()
         {
             string encs02 = "Dictionaries" + Path.DirectorySeparatorChar + "encs02.mbb";
-            string mine = MbeSettings.SettingsDir + "User Dictionaries" + Path.DirectorySeparatorChar + "Mine.mbu";
-            Directory.CreateDirectory(Path.GetDirectoryName(mine));
-            File.WriteAllText(mine, "<UserDictionary><Language>cs</Language><Keywords /></UserDictionary>");
             File.Copy(((Book)MbeApp.bookcase.ActiveBooks[0]).FileName, encs02);
             Bookcase bookcase = MbeFolder.NewBookcase();
-            bookcase.ActiveBooks.Add(new Book { FileName = mine, Name = "Mine", Priority = 2 });
-            bookcase.ActiveUserBooksCount = 1;
+            string mine = MbeFolder.OpenUserDictionary("");
 
             MbeApp.OpenNewBooks();
             Assert.Equal("English-Czech0,Czech-English1,English-Czech2,Mine3", Names(bookcase.ActiveBooks));
@@ -80,12 +76,8 @@ namespace MbeTests
 
             theme.AddCurrentKeyword(pes);
             theme.AddCurrentKeyword(dog);
-            // the duplicate shows a message box, closed here
-            Timer closer = new Timer { Interval = 300 };
-            closer.Tick += (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) form.Close(); };
-            closer.Start();
-            theme.AddCurrentKeyword(dog);
-            closer.Dispose();
+            // the duplicate shows a message box, answered here
+            Answer(DialogResult.OK, () => { theme.AddCurrentKeyword(dog); return 0; });
 
             Theme reloaded = new Theme("Animals");
             reloaded.LoadKeywords();

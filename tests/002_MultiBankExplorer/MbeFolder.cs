@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using MultiBankExplorer;
 using MultiBankExplorer.Data;
 using MultiBankExplorer.Logic;
@@ -58,6 +59,21 @@ namespace MbeTests
         }
 
         /// <summary>
+        /// Writes the user dictionary Mine.mbu holding the given Keyword elements and opens it
+        /// at the end of the bookcase's open books.
+        /// </summary>
+        internal static string OpenUserDictionary(string keywords)
+        {
+            string file = UserDictionaries.DictionariesDir + "Mine.mbu";
+            Directory.CreateDirectory(UserDictionaries.DictionariesDir);
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserDictionary><Language>cs</Language><Keywords>" +
+                keywords + "</Keywords></UserDictionary>");
+            MbeApp.bookcase.ActiveBooks.Add(new Book { FileName = file, Name = "Mine", Priority = (byte)MbeApp.bookcase.ActiveBooks.Count });
+            MbeApp.bookcase.ActiveUserBooksCount++;
+            return file;
+        }
+
+        /// <summary>
         /// The distinct titles of each non-empty result list, e.g. "primaries:kos,koš".
         /// </summary>
         internal static string Summary(SearchedIndexes found)
@@ -94,6 +110,17 @@ namespace MbeTests
         public void Dispose()
         {
             Environment.CurrentDirectory = MbeFolder.Output;
+        }
+
+        // Runs action, answering each modal box it opens (message boxes) with answer.
+        protected static T Answer<T>(DialogResult answer, Func<T> action)
+        {
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.DialogResult = answer; };
+                timer.Start();
+                return action();
+            }
         }
     }
 }

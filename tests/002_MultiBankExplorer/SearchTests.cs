@@ -77,11 +77,7 @@ namespace MbeTests
         [Fact]
         public void UserDictionaryKeywordIsFoundAndShown()
         {
-            string file = MbeSettings.SettingsDir + "User Dictionaries" + Path.DirectorySeparatorChar + "Mine.mbu";
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserDictionary><Language>cs</Language><Keywords>" +
-                "<Keyword><Index>kočička</Index><Translation>kitten\r\nsmall cat</Translation></Keyword></Keywords></UserDictionary>");
-            MbeApp.bookcase.ActiveBooks.Add(new Book { FileName = file, Name = "Mine", Priority = (byte)MbeApp.bookcase.ActiveBooks.Count });
+            MbeFolder.OpenUserDictionary("<Keyword><Index>kočička</Index><Translation>kitten\r\nsmall cat</Translation></Keyword>");
             UserKeyword shown = null;
             MbeApp.appSearcher.UserDataToVisualize += (s, e) => shown = e.VisualizedKeyword;
 

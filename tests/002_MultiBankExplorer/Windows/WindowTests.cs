@@ -31,17 +31,6 @@ namespace MbeTests
             o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
-        // Runs action, answering each modal box it opens (message boxes) with answer.
-        static T Answer<T>(DialogResult answer, Func<T> action)
-        {
-            using (Timer timer = new Timer { Interval = 200 })
-            {
-                timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.DialogResult = answer; };
-                timer.Start();
-                return action();
-            }
-        }
-
         static string Keywords(UserDict dictionary)
         {
             return String.Join(",", dictionary.UserDictionaryKeywords.Cast<UserKeyword>().Select(k => k.Index + "=" + k.Translation));
