@@ -90,7 +90,8 @@ namespace mBEbrowser
             InitializeComponent();
 
             // Navigating to about:blank first gives the control a Document object, so the mouse
-            // handlers can be attached here. Later DocumentText assignments load new pages.
+            // handlers can be attached here. Later DocumentText assignments load new pages, and
+            // each new document gets the handlers when it completes.
             webBrowser.Navigate(new Uri("about:blank"), false);
             htmlDoc = webBrowser.Document;
             htmlDoc.OpenNew(true);
@@ -100,6 +101,7 @@ namespace mBEbrowser
             htmlDoc.MouseDown += htmlDoc_MouseDown;
             htmlDoc.MouseMove += htmlDoc_MouseMove;
             htmlDoc.MouseUp += htmlDoc_MouseUp;
+            webBrowser.DocumentCompleted += webBrowser_DocumentCompleted;
 
             // The browser is inset by half the edge radius on each side, so it shrinks by the
             // whole radius. With radius 10 on 215x172, it becomes 205x162 at (5,5). Changing
@@ -330,6 +332,7 @@ namespace mBEbrowser
             LinearGradientBrush BR = new LinearGradientBrush(rec, colorTop, colorBottom, LinearGradientMode.Vertical);
             
             B.FillPath(BR, gp);
+            gp.Dispose();
             
 
             BR.Dispose();
@@ -492,6 +495,7 @@ namespace mBEbrowser
                 @"filter:progid:DXImageTransform.Microsoft.AlphaImageLoader(src='" + imageBottomName.Replace('\\', '/') + @"',sizingMethod='scale');"
                 + "\"></div>");
                 str.Append(NL);
+                imageBottom.Dispose();
             }
 
             // Endpic.
@@ -598,6 +602,7 @@ namespace mBEbrowser
                 @"filter:progid:DXImageTransform.Microsoft.AlphaImageLoader(src='" + this.imageBottomName.Replace('\\', '/') + @"',sizingMethod='scale');"
                 + "\"></div>");
                 str.Append(NL);
+                imageBottom.Dispose();
             }
 
             // Endpic.
@@ -769,6 +774,9 @@ namespace mBEbrowser
         /// </summary>
         private void setGradientColors()
         {
+            if (edgeRadius < 2)
+                edgeRadius = 4;
+
             int W = this.Width;
             int H = this.Height;
             int E = edgeRadius;
@@ -789,6 +797,7 @@ namespace mBEbrowser
             LinearGradientBrush BR = new LinearGradientBrush(rec, colorTop, colorBottom, LinearGradientMode.Vertical);
 
             B.FillPath(BR, gp);
+            gp.Dispose();
 
             BR.Dispose();
             BR = null;
@@ -824,6 +833,18 @@ namespace mBEbrowser
             string contents = string.Empty;
             contents = printHTML(this.colorBrowserTop, this.colorBrowserBottom, treeView, height);
             this.webBrowser.DocumentText = contents;
+        }
+
+        private void webBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            // A page that came with a new document takes the handlers over from the old one.
+            if (webBrowser.Document == htmlDoc)
+                return;
+            htmlDoc = webBrowser.Document;
+            htmlDoc.Click += Document_Click;
+            htmlDoc.MouseDown += htmlDoc_MouseDown;
+            htmlDoc.MouseMove += htmlDoc_MouseMove;
+            htmlDoc.MouseUp += htmlDoc_MouseUp;
         }
 
         private void webBrowser_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
@@ -898,8 +919,8 @@ namespace mBEbrowser
         }
 
         /// <summary>
-        /// Used for the corner arcs, the browser inset and the colour sampling. OnPaint replaces
-        /// values below 2 with 4.
+        /// Used for the corner arcs, the browser inset and the colour sampling. OnPaint and
+        /// Initialize replace values below 2 with 4.
         /// </summary>
         public int EdgeRadius
         {

@@ -120,6 +120,9 @@ namespace Tests.mBEbrowserTests
             mBEbrowserControl browser = NewBrowser(false);
             browser.listBoxUpdate(NewList("One"), 100);
             Assert.Contains("class=\"gradient 000000 000000 vertical\"", browser.webBrowser.DocumentText);
+            mBEbrowserControl unrounded = new mBEbrowserControl();
+            unrounded.Initialize(viewerData);   // the default radius 0 is taken as 4, as a paint takes it
+            Assert.Equal(4, unrounded.EdgeRadius);
 
             browser.Initialize(viewerData);
             browser.listBoxUpdate(NewList("One"), 100);
