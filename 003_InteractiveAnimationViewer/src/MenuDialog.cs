@@ -71,8 +71,13 @@ namespace InteractiveAnimationViewer
             gp.AddPie(0, this.Height - border_width * 2.0f, border_width * 2.0f, border_width * 2.0f,
                 90, 90);
             // Setting Region clips the form to this outline, so pixels outside it are neither
-            // drawn nor clickable. It is rebuilt from the current size on every background paint.
+            // drawn nor clickable. It is rebuilt from the current size on every background paint,
+            // and the one it replaces is released.
+            Region oldRegion = this.Region;
             this.Region = new Region(gp);
+            gp.Dispose();
+            if (oldRegion != null)
+                oldRegion.Dispose();
         }
 
         /// <summary>
