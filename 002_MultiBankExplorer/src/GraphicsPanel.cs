@@ -149,34 +149,43 @@ namespace MultiBankExplorer
             Rectangle clientRectangle = new Rectangle(0, 0, this.Width, this.Height);
             GraphicsPath gp = new GraphicsPath();
 
-            // Arcs are added clockwise starting at the top left. If a corner is not rounded, no
-            // arc is added and CloseFigure joins the neighbouring arcs with straight lines, which
-            // gives a square corner only when the neighbours are still arcs.
+            // Arcs are added clockwise starting at the top left. If a corner is not rounded, its
+            // corner point is added instead, and the straight lines joining the points meet
+            // there in a square corner.
             if (roundTopLeftCorner)
             {
                 // Each arc's bounding box is twice the radius, e.g. a radius of 10 uses a 20x20
                 // box.
                 gp.AddArc(0, 0, EdgeRadius * 2, EdgeRadius * 2, 180, 90);
             }
+            else
+                gp.AddLine(0, 0, 0, 0);
             if (roundTopRightCorner)
             {
                 gp.AddArc(clientRectangle.Width - edgeRadius * 2, 0, edgeRadius * 2, edgeRadius * 2, 270, 90);
             }
+            else
+                gp.AddLine(clientRectangle.Width, 0, clientRectangle.Width, 0);
             if (roundBottomRightCorner)
             {
                 // 360 degrees is the same direction as 0, so this sweeps from the right edge down
                 // to the bottom.
                 gp.AddArc(clientRectangle.Width - EdgeRadius * 2, clientRectangle.Height - EdgeRadius * 2, EdgeRadius * 2, EdgeRadius * 2, 360, 90);
             }
+            else
+                gp.AddLine(clientRectangle.Width, clientRectangle.Height, clientRectangle.Width, clientRectangle.Height);
             if (roundBottomLeftCorner)
             {
                 gp.AddArc(0, clientRectangle.Height - EdgeRadius * 2, EdgeRadius * 2, EdgeRadius * 2, 90, 90);
             }
+            else
+                gp.AddLine(0, clientRectangle.Height, 0, clientRectangle.Height);
             gp.CloseFigure();
             // The gradient spans the full client height, from ColorTop at the top to ColorBottom
             // at the bottom.
             LinearGradientBrush linearBrush = new LinearGradientBrush(clientRectangle, ColorTop, ColorBottom, LinearGradientMode.Vertical);
             g.FillPath(linearBrush, gp); 
+            gp.Dispose();
             linearBrush.Dispose();
             linearBrush = null;
 

@@ -21,15 +21,17 @@ namespace MultiBankExplorer
         [System.Runtime.InteropServices.DllImport("user32", EntryPoint = "SendMessageA")]
         private static extern int SendMessage(IntPtr Hwnd, int wMsg, int wParam, IntPtr lParam);
 
+        private System.Collections.Generic.List<GCHandle> pinned = new System.Collections.Generic.List<GCHandle>();
+
         /// <summary>
-        /// The handle is freed before the address is returned, so the object may be moved
-        /// afterwards.
+        /// The object stays pinned, so the address stays valid, until SendWord has sent its
+        /// messages and frees the handles.
         /// </summary>
         private IntPtr VarPtr(object e)
         {
             GCHandle GC = GCHandle.Alloc(e, GCHandleType.Pinned);
             IntPtr GCH = GC.AddrOfPinnedObject();
-            GC.Free();
+            pinned.Add(GC);
             return GCH;
         }
 
@@ -84,6 +86,9 @@ namespace MultiBankExplorer
                     SendMessage(hWnd, WM_COPYDATA, 0, this.VarPtr(CD));
                 }
             }
+            foreach (GCHandle pin in pinned)
+                pin.Free();
+            pinned.Clear();
 
         }
 

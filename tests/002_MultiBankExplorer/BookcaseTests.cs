@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using MultiBankExplorer;
 using MultiBankExplorer.Data;
@@ -62,6 +63,17 @@ namespace MbeTests
             Assert.Empty(MbeApp.bookcase.NewBooks);
             File.Delete(encs02);
             File.Delete(mine);
+        }
+
+        [Fact]
+        public void SettingsFileWithoutItsSectionsIsReadAsAnEmptyBookcase()
+        {
+            File.WriteAllText(MbeSettings.SettingsDir + "Books.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><Bookcase></Bookcase>");
+            Bookcase bookcase = null;
+
+            Assert.True(Task.Run(() => bookcase = MbeFolder.NewBookcase()).Wait(10000));
+            Assert.Empty(bookcase.ActiveBooks);
+            Assert.Equal(2, bookcase.NewBooks.Count);
         }
 
         [Fact]

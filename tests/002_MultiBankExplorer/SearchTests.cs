@@ -77,13 +77,14 @@ namespace MbeTests
         [Fact]
         public void UserDictionaryKeywordIsFoundAndShown()
         {
-            MbeFolder.OpenUserDictionary("<Keyword><Index>kočička</Index><Translation>kitten\r\nsmall cat</Translation></Keyword>");
+            MbeFolder.OpenUserDictionary("<Keyword><Index>kočička</Index><Translation>kitten &amp; cub\r\nsmall cat</Translation></Keyword>");
             UserKeyword shown = null;
             MbeApp.appSearcher.UserDataToVisualize += (s, e) => shown = e.VisualizedKeyword;
 
             Assert.Equal("users:kočička", MbeFolder.Summary(MbeApp.appSearcher.Search("kocicka", null)));
             string html = AppDataFormater.UserDataToXml(shown);
             Assert.Contains("<h2>kočička</h2>", html);
+            Assert.Contains("kitten &amp; cub", html);
             Assert.Contains("small cat", html);
         }
 

@@ -410,13 +410,13 @@ namespace MultiBankExplorer.Logic
 
                 else
                 {
-                    // The check compares raw trimmed text, but entities are replaced only when
-                    // adding, so text that gains entities is not caught as a duplicate.
-                    if (tagsAndContents[i] == "P" && translationsBlockList.IndexOf("<P-BLOCK>" + tagsAndContents[i + 1].Trim(MbeSettings.GetMarkedTrimChars()) + "</P-BLOCK>") == -1) //overeni, ze neni duplicitni preklad
+                    // The check compares the text with entities replaced, as it was added, so text
+                    // that gains entities is caught as a duplicate too.
+                    if (tagsAndContents[i] == "P" && translationsBlockList.IndexOf("<P-BLOCK>" + DataFormater.ReplaceWithEntities(tagsAndContents[i + 1].Trim(MbeSettings.GetMarkedTrimChars())) + "</P-BLOCK>") == -1) //overeni, ze neni duplicitni preklad
                     {
                         translationsBlockList.Add("<P-BLOCK>" + DataFormater.ReplaceWithEntities(tagsAndContents[i + 1].Trim(MbeSettings.GetMarkedTrimChars())) + "</P-BLOCK>");
                     }
-                    if (tagsAndContents[i] == "F" && phrasesBlockList.IndexOf("<F-BLOCK>" + tagsAndContents[i + 1].Trim(MbeSettings.GetTrimChars()) + "</F-BLOCK>") == -1) //overeni, ze neni duplicitni pomnozena fraze
+                    if (tagsAndContents[i] == "F" && phrasesBlockList.IndexOf("<F-BLOCK>" + DataFormater.ReplaceWithEntities(tagsAndContents[i + 1].Trim(MbeSettings.GetTrimChars())) + "</F-BLOCK>") == -1) //overeni, ze neni duplicitni pomnozena fraze
                     {
                         phrasesBlockList.Add("<F-BLOCK>" + DataFormater.ReplaceWithEntities(tagsAndContents[i + 1].Trim(MbeSettings.GetTrimChars())) + "</F-BLOCK>");
                     }
@@ -579,12 +579,12 @@ namespace MultiBankExplorer.Logic
             // The declaration says windows-1250, unlike the UTF-8 used for book entries.
             data.Append("<?xml version=\"1.0\" encoding=\"windows-1250\"?><DataToDisplay>");
 
-            data.Append("<H>" + keyword.Index + "</H>");
+            data.Append("<H>" + System.Security.SecurityElement.Escape(keyword.Index) + "</H>");
 
             data.Append("<LEFT-BLOCK>");
 
-            // Text line breaks become BR elements; the text is written without entity replacement.
-            data.Append("<P>" + keyword.Translation.Replace("\r\n", "<BR/>") + "</P>");
+            // The user's text is escaped for XML, then its line breaks become BR elements.
+            data.Append("<P>" + System.Security.SecurityElement.Escape(keyword.Translation).Replace("\r\n", "<BR/>") + "</P>");
 
             data.Append("</LEFT-BLOCK>");
 

@@ -89,7 +89,7 @@ namespace MultiBankExplorer.Logic
             removeDiacritics = true;
 
             // liche rozdrobeni do pole podle nezadoucich znaku ( " " tzn. mezer, "/", "(" a ")" )
-            string[] divided = this.searchedKeyword.Split(MbeSettings.GetNotSearchNeededChars());
+            string[] divided = pomSearchedKeyword.Split(MbeSettings.GetNotSearchNeededChars());
 
             // The separator split runs only if the whole keyword and its accent variants found
             // nothing.

@@ -125,9 +125,9 @@ namespace MultiBankExplorer.Logic {
                 reader.XmlResolver = null;
                 try {
                     #region Load available books
-                    // Skips forward to the section. If the element is missing, Read hits the end
-                    // and the loop keeps spinning on the same name.
-                    do { reader.Read(); } while (reader.Name != "AvailableBooks");
+                    // Skips forward to the section. If the element is missing, the loop stops at
+                    // the end of the file and the list stays empty.
+                    do { reader.Read(); } while (reader.Name != "AvailableBooks" && !reader.EOF);
                     while (reader.Read()) {
                         // MoveToContent skips whitespace and comments, so each name test sees a
                         // real node.
@@ -152,7 +152,7 @@ namespace MultiBankExplorer.Logic {
                     }
                     #endregion
                     #region Load active books
-                    do { reader.Read(); } while (reader.Name != "ActiveBooks");
+                    do { reader.Read(); } while (reader.Name != "ActiveBooks" && !reader.EOF);
                     while (reader.Read()) {
                         if (reader.MoveToContent() == XmlNodeType.EndElement && reader.Name == "ActiveBooks") { break; }
                         if (reader.MoveToContent() == XmlNodeType.Element && reader.Name == "Book") {
@@ -230,7 +230,7 @@ namespace MultiBankExplorer.Logic {
             }
             catch (ApplicationException) { }
             finally {
-                fs.Close();
+                if (fs != null) fs.Close();
             }
         }
 

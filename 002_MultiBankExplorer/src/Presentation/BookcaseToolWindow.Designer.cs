@@ -22,6 +22,19 @@ namespace MultiBankExplorer.Presentation
             this.htmlDocBottom = this.bookBrowserBottom.webBrowser.Document;
             this.htmlDocBottom.OpenNew(true);
             this.htmlDocBottom.Click += new HtmlElementEventHandler(this.htmlDocBottom_Click);
+            // A page that came with a new document takes the click handler over from the old one.
+            this.bookBrowserTop.webBrowser.DocumentCompleted += delegate {
+                if (this.htmlDocTop != this.bookBrowserTop.webBrowser.Document) {
+                    this.htmlDocTop = this.bookBrowserTop.webBrowser.Document;
+                    this.htmlDocTop.Click += new HtmlElementEventHandler(this.htmlDocTop_Click);
+                }
+            };
+            this.bookBrowserBottom.webBrowser.DocumentCompleted += delegate {
+                if (this.htmlDocBottom != this.bookBrowserBottom.webBrowser.Document) {
+                    this.htmlDocBottom = this.bookBrowserBottom.webBrowser.Document;
+                    this.htmlDocBottom.Click += new HtmlElementEventHandler(this.htmlDocBottom_Click);
+                }
+            };
         }
 
         protected override void Dispose(bool disposing)

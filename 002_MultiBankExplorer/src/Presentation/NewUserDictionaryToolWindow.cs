@@ -38,7 +38,7 @@ namespace MultiBankExplorer.Presentation {
             if (!String.IsNullOrEmpty(newUserDictionaryTitleTxtBox.Text.Trim())) {
                 string languageCode = "";
                 foreach (Language lang in MbeApp.settings.AvailableLanguages) {
-                    if (lang.languageName == newUserDictionaryLanguageComboBox.SelectedItem.ToString()) {
+                    if (lang.languageName == newUserDictionaryLanguageComboBox.Text) {
                         languageCode = lang.languageId;
                     }
                 }
@@ -80,8 +80,7 @@ namespace MultiBankExplorer.Presentation {
 
         /// <summary>
         /// Docks the window near the owner's right edge, 5 pixels in and 80 pixels below its top.
-        /// Owner must be set before it is shown. The first language is preselected so SelectedItem
-        /// is not null on save.
+        /// Owner must be set before it is shown. The first language is preselected.
         /// </summary>
         private void NewUserDictionaryToolWindow_Load(object sender, EventArgs e) {
             int x, y;
@@ -109,7 +108,7 @@ namespace MultiBankExplorer.Presentation {
                 if (!String.IsNullOrEmpty(newUserDictionaryTitleTxtBox.Text.Trim())) {
                     string languageCode = "";
                     foreach (Language lang in MbeApp.settings.AvailableLanguages) {
-                        if (lang.languageName == newUserDictionaryLanguageComboBox.SelectedItem.ToString()) {
+                        if (lang.languageName == newUserDictionaryLanguageComboBox.Text) {
                             languageCode = lang.languageId;
                         }
                     }

@@ -109,6 +109,7 @@ namespace MultiBankExplorer.Presentation {
         private void userDictionariesNewBtn_Click( object sender, EventArgs e ) {
             NewUserDictionaryToolWindow newUserDictionaryToolWindow = new NewUserDictionaryToolWindow();
             newUserDictionaryToolWindow.ShowDialog(this);
+            newUserDictionaryToolWindow.Dispose();
             userDictionariesDictionariesListBox.Items.Clear();
             foreach ( UserDict d in MbeApp.userDictionaries.Dictionaries ) {
                 userDictionariesDictionariesListBox.Items.Add(d.Name);
@@ -177,6 +178,7 @@ namespace MultiBankExplorer.Presentation {
         private void userDictionariesNewKeywordBtn_Click( object sender, EventArgs e ) {
             NewUserKeywordToolWindow newUserKeywordToolWindow = new NewUserKeywordToolWindow();
             newUserKeywordToolWindow.ShowDialog(this);
+            newUserKeywordToolWindow.Dispose();
             userDictionariesKeywordsListBox.Items.Clear();
             foreach ( UserKeyword k in MbeApp.userDictionaries.SelectedUserDictionary.UserDictionaryKeywords ) {
                 userDictionariesKeywordsListBox.Items.Add(k.Index);
@@ -191,6 +193,7 @@ namespace MultiBankExplorer.Presentation {
             string translation = ((UserKeyword)MbeApp.userDictionaries.SelectedUserDictionary.UserDictionaryKeywords[MbeApp.userDictionaries.SelectedUserDictionary.EditedKeywordIndex]).Translation;
             EditUserKeywordToolWindow editUserKeywordToolWindow = new EditUserKeywordToolWindow(index, translation);
             editUserKeywordToolWindow.ShowDialog(this);
+            editUserKeywordToolWindow.Dispose();
             userDictionariesKeywordsListBox.Items.Clear();
             foreach ( UserKeyword k in MbeApp.userDictionaries.SelectedUserDictionary.UserDictionaryKeywords ) {
                 userDictionariesKeywordsListBox.Items.Add(k.Index);
@@ -310,6 +313,7 @@ namespace MultiBankExplorer.Presentation {
             if ( disposing && (components != null) ) {
                 components.Dispose();
             }
+            UserDict.UserKeywordsChanged -= new EventHandler(KeywordsChanged);
             base.Dispose(disposing);
         }
 

@@ -88,6 +88,10 @@ namespace MbeTests
             Assert.Empty(MbeApp.userDictionaries.Dictionaries);
             Assert.DoesNotContain(book, MbeApp.bookcase.ActiveBooks.Cast<Book>());
             Assert.False(File.Exists(book.FileName));
+
+            // the closed window no longer follows keyword changes
+            MbeApp.userDictionaries.CreateDictionary("Other", "cs");
+            ((UserDict)MbeApp.userDictionaries.Dictionaries[0]).AddKeyword("pes", "dog");
         }
 
         [Fact]
