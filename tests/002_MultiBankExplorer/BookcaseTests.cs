@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using System.Windows.Forms;
 using MultiBankExplorer;
 using MultiBankExplorer.Data;
@@ -70,8 +70,10 @@ namespace MbeTests
         {
             File.WriteAllText(MbeSettings.SettingsDir + "Books.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><Bookcase></Bookcase>");
             Bookcase bookcase = null;
+            Thread start = new Thread(() => bookcase = MbeFolder.NewBookcase()) { IsBackground = true };
 
-            Assert.True(Task.Run(() => bookcase = MbeFolder.NewBookcase()).Wait(10000));
+            start.Start();
+            Assert.True(start.Join(10000));
             Assert.Empty(bookcase.ActiveBooks);
             Assert.Equal(2, bookcase.NewBooks.Count);
         }
