@@ -10,7 +10,7 @@ namespace MbeTests
 {
     /// <summary>
     /// Writes book files (.mbb) in the layout Searcher reads (see its summary); the only encoder of
-    /// the data. WriteShippedBooks made 002_MultiBankExplorer/Dictionaries: to regenerate them, run
+    /// the data. WriteShippedBooks made MultiBankExplorer/Dictionaries: to regenerate them, run
     /// the tests with MBE_WRITE_BOOKS set to that folder's full path.
     /// </summary>
     class BookWriter
