@@ -124,9 +124,7 @@ namespace mBEbrowser
 
         private string color2hex(Color color)
         {
-            byte R = color.R;
-
-            return R.ToString("X2") + color.G.ToString("X2") + color.B.ToString("X2");
+            return color.R.ToString("X2") + color.G.ToString("X2") + color.B.ToString("X2");
         }
 
         protected override void Dispose(bool disposing)
@@ -157,7 +155,7 @@ namespace mBEbrowser
         /// </summary>
         private int getHalf(int number)
         {
-            return (int)(number / 2);
+            return number / 2;
         }
         
         private string getResourcesPath()
@@ -287,8 +285,7 @@ namespace mBEbrowser
 
         public void listBoxUpdate(ListBox listBox, int height)
         {
-            string contents = string.Empty;
-            contents = this.printHTML_listBox(this.colorBrowserTop, this.colorBrowserBottom, listBox, height);
+            string contents = this.printHTML_listBox(this.colorBrowserTop, this.colorBrowserBottom, listBox, height);
             this.webBrowser.DocumentText = contents;
         }
 
@@ -621,7 +618,7 @@ namespace mBEbrowser
         {
 
             // Indents 21 px per tree level, so a node at level 2 gets a 42 px spacer cell.
-            int toPrint = 21 * parentNode.Level;
+            int indent = 21 * parentNode.Level;
 
             string nodeName = string.Empty;
             string nodeStatus = string.Empty;
@@ -655,7 +652,7 @@ namespace mBEbrowser
             strTree.Append("\">");
             strTree.Append("<tr>");
             strTree.Append("<td valign=\"middle\" width=\"");
-            strTree.Append(toPrint);
+            strTree.Append(indent);
             strTree.Append("px\">&nbsp;</td>");
             strTree.Append("<td valign=\"middle\"><div id=\"");
             strTree.Append(nodeStatus);
@@ -823,15 +820,13 @@ namespace mBEbrowser
         {
             // Throws InvalidCastException when the object is not a TreeView.
             TreeView treeView = (TreeView)treeViewObject;
-            string contents = string.Empty;
-            contents = this.printHTML(this.colorBrowserTop, this.colorBrowserBottom, treeView, height);
+            string contents = this.printHTML(this.colorBrowserTop, this.colorBrowserBottom, treeView, height);
             this.webBrowser.DocumentText = contents;
         }
 
         public void treeUpdate(TreeView treeView, int height)
         {
-            string contents = string.Empty;
-            contents = printHTML(this.colorBrowserTop, this.colorBrowserBottom, treeView, height);
+            string contents = printHTML(this.colorBrowserTop, this.colorBrowserBottom, treeView, height);
             this.webBrowser.DocumentText = contents;
         }
 

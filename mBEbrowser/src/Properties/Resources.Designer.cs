@@ -53,8 +53,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("document", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("document", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -62,8 +62,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("empty", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("empty", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -71,8 +71,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("folder", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("folder", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -80,8 +80,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("folder_open", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("folder_open", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -113,8 +113,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("kapky", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("kapky", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -122,8 +122,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("pes", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("pes", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -131,8 +131,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("vscrollbasebot", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("vscrollbasebot", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -140,8 +140,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("vscrollbasetop", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("vscrollbasetop", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -149,8 +149,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("vscrollerbot", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("vscrollerbot", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
@@ -158,8 +158,8 @@ namespace mBEbrowser.Properties
 		{
 			get
 			{
-				object @object = Resources.ResourceManager.GetObject("vscrollertop", resourceCulture);
-				return (Bitmap)@object;
+				object obj = Resources.ResourceManager.GetObject("vscrollertop", resourceCulture);
+				return (Bitmap)obj;
 			}
 		}
 
