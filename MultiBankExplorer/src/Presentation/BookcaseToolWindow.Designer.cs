@@ -8,7 +8,6 @@ namespace MultiBankExplorer.Presentation
 {
     internal partial class BookcaseToolWindow : GraphicsForms
     {
-        // Methods
         internal BookcaseToolWindow()
         {
             this.InitializeComponent();
@@ -74,7 +73,7 @@ namespace MultiBankExplorer.Presentation
             ((ISupportInitialize)this.pictureBoxUp).BeginInit();
             ((ISupportInitialize)this.pictureBoxUpPriority).BeginInit();
             ((ISupportInitialize)this.pictureBoxDownPriority).BeginInit();
-            base.SuspendLayout();
+            this.SuspendLayout();
             resources.ApplyResources(pictureBoxClose, "pictureBoxClose");
             pictureBoxClose.BackColor = Color.Transparent;
             pictureBoxClose.Image = Resources.btn_close;
@@ -121,8 +120,8 @@ namespace MultiBankExplorer.Presentation
             this.pictureBoxGraficon.Name = "pictureBoxGraficon";
             this.pictureBoxGraficon.TabStop = false;
             this.bookBrowserTop.BackColor = Color.Transparent;
-            this.bookBrowserTop.ColorBottom = Color.FromArgb(190, 0xd8, 0xeb);
-            this.bookBrowserTop.ColorTop = Color.FromArgb(250, 0xf6, 0xce);
+            this.bookBrowserTop.ColorBottom = Color.FromArgb(190, 216, 235);
+            this.bookBrowserTop.ColorTop = Color.FromArgb(250, 246, 206);
             this.bookBrowserTop.DrawBottomImage = false;
             this.bookBrowserTop.DrawOutline = true;
             this.bookBrowserTop.DrawRain = true;
@@ -134,12 +133,12 @@ namespace MultiBankExplorer.Presentation
             resources.ApplyResources(this.bookBrowserTop, "bookBrowserTop");
             this.bookBrowserTop.Name = "bookBrowserTop";
             this.bookBrowserTop.Outline = 3;
-            this.bookBrowserTop.PanelHeight = 0x1d7;
-            this.bookBrowserTop.PanelWidth = 0xe8;
+            this.bookBrowserTop.PanelHeight = 471;
+            this.bookBrowserTop.PanelWidth = 232;
             resources.ApplyResources(this.bookBrowserBottom, "bookBrowserBottom");
             this.bookBrowserBottom.BackColor = Color.Transparent;
-            this.bookBrowserBottom.ColorBottom = Color.FromArgb(190, 0xd8, 0xeb);
-            this.bookBrowserBottom.ColorTop = Color.FromArgb(250, 0xf6, 0xce);
+            this.bookBrowserBottom.ColorBottom = Color.FromArgb(190, 216, 235);
+            this.bookBrowserBottom.ColorTop = Color.FromArgb(250, 246, 206);
             this.bookBrowserBottom.DrawBottomImage = false;
             this.bookBrowserBottom.DrawOutline = true;
             this.bookBrowserBottom.DrawRain = false;
@@ -150,8 +149,8 @@ namespace MultiBankExplorer.Presentation
             this.bookBrowserBottom.ListItemImage = "folder.png";
             this.bookBrowserBottom.Name = "bookBrowserBottom";
             this.bookBrowserBottom.Outline = 3;
-            this.bookBrowserBottom.PanelHeight = 0x1d7;
-            this.bookBrowserBottom.PanelWidth = 0xe8;
+            this.bookBrowserBottom.PanelHeight = 471;
+            this.bookBrowserBottom.PanelWidth = 232;
             this.pictureBoxDown.BackColor = Color.Transparent;
             this.pictureBoxDown.Image = Resources.btn_listovani_az;
             resources.ApplyResources(this.pictureBoxDown, "pictureBoxDown");
@@ -174,11 +173,11 @@ namespace MultiBankExplorer.Presentation
             this.pictureBoxUp.MouseEnter += new EventHandler(this.pictureBoxUp_MouseEnter);
             resources.ApplyResources(this.labelOpenBooks, "labelOpenBooks");
             this.labelOpenBooks.BackColor = Color.Transparent;
-            this.labelOpenBooks.ForeColor = Color.FromArgb(100, 0x7a, 0x85);
+            this.labelOpenBooks.ForeColor = Color.FromArgb(100, 122, 133);
             this.labelOpenBooks.Name = "labelOpenBooks";
             resources.ApplyResources(this.labelClosedBooks, "labelClosedBooks");
             this.labelClosedBooks.BackColor = Color.Transparent;
-            this.labelClosedBooks.ForeColor = Color.FromArgb(100, 0x7a, 0x85);
+            this.labelClosedBooks.ForeColor = Color.FromArgb(100, 122, 133);
             this.labelClosedBooks.Name = "labelClosedBooks";
             this.pictureBoxUpPriority.BackColor = Color.Transparent;
             this.pictureBoxUpPriority.Image = Resources.btn_listovani_za;
@@ -202,50 +201,49 @@ namespace MultiBankExplorer.Presentation
             this.pictureBoxDownPriority.MouseEnter += new EventHandler(this.pictureBoxDownPriority_MouseEnter);
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ColorBottom = Color.FromArgb(0x73, 0x8a, 150);
+            this.ColorBottom = Color.FromArgb(115, 138, 150);
             this.ColorTitle = Color.FromArgb(13, 40, 60);
-            this.ColorTitleBack = Color.FromArgb(0x40, 0x40, 0x40);
+            this.ColorTitleBack = Color.FromArgb(64, 64, 64);
             this.ColorTitleFore = Color.MintCream;
-            this.ColorTop = Color.FromArgb(0xc2, 0xe8, 0xef);
-            base.Controls.Add(this.pictureBoxDownPriority);
-            base.Controls.Add(this.pictureBoxUpPriority);
-            base.Controls.Add(this.labelClosedBooks);
-            base.Controls.Add(this.labelOpenBooks);
-            base.Controls.Add(this.pictureBoxUp);
-            base.Controls.Add(this.pictureBoxDown);
-            base.Controls.Add(this.bookBrowserBottom);
-            base.Controls.Add(this.bookBrowserTop);
-            base.Controls.Add(pictureBoxClose);
-            base.Controls.Add(this.pictureBoxGraficon);
-            base.Controls.Add(this.bookcaseToAvailableBooksBtn);
-            base.Controls.Add(this.bookcaseActiveBooksLstBox);
-            base.Controls.Add(this.bookcaseToActiveBooksBtn);
-            base.Controls.Add(this.bookcaseUpBtn);
-            base.Controls.Add(this.bookcaseAvailableBooksLstBox);
-            base.Controls.Add(this.bookcaseDownBtn);
-            base.IconTitleEnable = true;
-            base.KeyPreview = true;
-            base.MaximizeBox = false;
-            base.MinimizeBox = false;
-            base.Name = "BookcaseToolWindow";
-            base.ShowIcon = false;
-            base.ShowInTaskbar = false;
-            base.TransparencyKey = Color.Pink;
-            base.Load += new EventHandler(this.BookcaseToolWindow_Load);
-            base.MouseDoubleClick += new MouseEventHandler(this.BookcaseToolWindow_MouseDoubleClick);
-            base.KeyPress += new KeyPressEventHandler(this.BookcaseToolWindow_KeyPress);
-            base.FormClosing += new FormClosingEventHandler(this.BookcaseToolWindow_FormClosing);
+            this.ColorTop = Color.FromArgb(194, 232, 239);
+            this.Controls.Add(this.pictureBoxDownPriority);
+            this.Controls.Add(this.pictureBoxUpPriority);
+            this.Controls.Add(this.labelClosedBooks);
+            this.Controls.Add(this.labelOpenBooks);
+            this.Controls.Add(this.pictureBoxUp);
+            this.Controls.Add(this.pictureBoxDown);
+            this.Controls.Add(this.bookBrowserBottom);
+            this.Controls.Add(this.bookBrowserTop);
+            this.Controls.Add(pictureBoxClose);
+            this.Controls.Add(this.pictureBoxGraficon);
+            this.Controls.Add(this.bookcaseToAvailableBooksBtn);
+            this.Controls.Add(this.bookcaseActiveBooksLstBox);
+            this.Controls.Add(this.bookcaseToActiveBooksBtn);
+            this.Controls.Add(this.bookcaseUpBtn);
+            this.Controls.Add(this.bookcaseAvailableBooksLstBox);
+            this.Controls.Add(this.bookcaseDownBtn);
+            this.IconTitleEnable = true;
+            this.KeyPreview = true;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "BookcaseToolWindow";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.TransparencyKey = Color.Pink;
+            this.Load += new EventHandler(this.BookcaseToolWindow_Load);
+            this.MouseDoubleClick += new MouseEventHandler(this.BookcaseToolWindow_MouseDoubleClick);
+            this.KeyPress += new KeyPressEventHandler(this.BookcaseToolWindow_KeyPress);
+            this.FormClosing += new FormClosingEventHandler(this.BookcaseToolWindow_FormClosing);
             ((ISupportInitialize)pictureBoxClose).EndInit();
             ((ISupportInitialize)this.pictureBoxGraficon).EndInit();
             ((ISupportInitialize)this.pictureBoxDown).EndInit();
             ((ISupportInitialize)this.pictureBoxUp).EndInit();
             ((ISupportInitialize)this.pictureBoxUpPriority).EndInit();
             ((ISupportInitialize)this.pictureBoxDownPriority).EndInit();
-            base.ResumeLayout(false);
-            base.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
-        // Fields
         private System.Windows.Forms.HtmlDocument htmlDocTop;
         private System.Windows.Forms.HtmlDocument htmlDocBottom;
 

@@ -10,7 +10,6 @@ namespace MultiBankExplorer.Presentation
 {
     internal partial class BookcaseToolWindow : GraphicsForms
     {
-        // Methods
         private void bookcaseActiveBooksLstBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // This keeps SelectedBook in step with the list box and allows reordering again, even
@@ -40,9 +39,9 @@ namespace MultiBankExplorer.Presentation
             {
                 MbeApp.bookcase.ChangePriority(false);
                 this.bookcaseActiveBooksLstBox.Items.Clear();
-                foreach (Book current in MbeApp.bookcase.ActiveBooks)
+                foreach (Book book in MbeApp.bookcase.ActiveBooks)
                 {
-                    this.bookcaseActiveBooksLstBox.Items.Add(current.Name);
+                    this.bookcaseActiveBooksLstBox.Items.Add(book.Name);
                 }
                 // This selects by the book's new Priority, which assumes it equals its index in
                 // ActiveBooks after ChangePriority.
@@ -62,23 +61,23 @@ namespace MultiBankExplorer.Presentation
                 byte priority = MbeApp.bookcase.SelectedBook.Priority;
                 MbeApp.bookcase.MoveToAvailableBooks();
                 this.bookcaseActiveBooksLstBox.Items.Clear();
-                int num2 = 0;
-                foreach (Book current in MbeApp.bookcase.ActiveBooks)
+                int index = 0;
+                foreach (Book book in MbeApp.bookcase.ActiveBooks)
                 {
                     // Priorities are renumbered 0..n-1 in list order so that a book's Priority
                     // equals its list index. The up and down handlers index Items by Priority and
                     // rely on this.
-                    current.Priority = (byte)num2;
-                    num2++;
-                    this.bookcaseActiveBooksLstBox.Items.Add(current.Name);
+                    book.Priority = (byte)index;
+                    index++;
+                    this.bookcaseActiveBooksLstBox.Items.Add(book.Name);
                 }
                 this.bookcaseAvailableBooksLstBox.Items.Clear();
-                num2 = 0;
-                foreach (Book book2 in MbeApp.bookcase.AvailableBooks)
+                index = 0;
+                foreach (Book book in MbeApp.bookcase.AvailableBooks)
                 {
-                    book2.Priority = (byte)num2;
-                    num2++;
-                    this.bookcaseAvailableBooksLstBox.Items.Add(book2.Name);
+                    book.Priority = (byte)index;
+                    index++;
+                    this.bookcaseAvailableBooksLstBox.Items.Add(book.Name);
                 }
                 // Priority is a byte, but priority - 1 is computed as int, so a book at 0 gives -1
                 // rather than wrapping. The branch then falls through to selecting index 0. For
@@ -121,22 +120,22 @@ namespace MultiBankExplorer.Presentation
                 byte priority = MbeApp.bookcase.SelectedBook.Priority;
                 MbeApp.bookcase.MoveToActiveBooks();
                 this.bookcaseAvailableBooksLstBox.Items.Clear();
-                int num2 = 0;
-                foreach (Book current in MbeApp.bookcase.AvailableBooks)
+                int index = 0;
+                foreach (Book book in MbeApp.bookcase.AvailableBooks)
                 {
                     // Both lists are renumbered after the move so that each Priority matches its
                     // new position in its own list.
-                    current.Priority = (byte)num2;
-                    num2++;
-                    this.bookcaseAvailableBooksLstBox.Items.Add(current.Name);
+                    book.Priority = (byte)index;
+                    index++;
+                    this.bookcaseAvailableBooksLstBox.Items.Add(book.Name);
                 }
                 this.bookcaseActiveBooksLstBox.Items.Clear();
-                num2 = 0;
-                foreach (Book book2 in MbeApp.bookcase.ActiveBooks)
+                index = 0;
+                foreach (Book book in MbeApp.bookcase.ActiveBooks)
                 {
-                    book2.Priority = (byte)num2;
-                    num2++;
-                    this.bookcaseActiveBooksLstBox.Items.Add(book2.Name);
+                    book.Priority = (byte)index;
+                    index++;
+                    this.bookcaseActiveBooksLstBox.Items.Add(book.Name);
                 }
                 // The moved book is found again by its display name. If two books share a name,
                 // the first one in the list is selected.
@@ -181,9 +180,9 @@ namespace MultiBankExplorer.Presentation
             {
                 MbeApp.bookcase.ChangePriority(true);
                 this.bookcaseActiveBooksLstBox.Items.Clear();
-                foreach (Book current in MbeApp.bookcase.ActiveBooks)
+                foreach (Book book in MbeApp.bookcase.ActiveBooks)
                 {
-                    this.bookcaseActiveBooksLstBox.Items.Add(current.Name);
+                    this.bookcaseActiveBooksLstBox.Items.Add(book.Name);
                 }
                 // Priority is used directly as the list index, so it must stay within
                 // 0..Items.Count-1.
@@ -201,10 +200,10 @@ namespace MultiBankExplorer.Presentation
 
         private void BookcaseToolWindow_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // '\x001b' is Escape, which closes the window the same way the close picture does.
-            if (e.KeyChar == '\x001b')
+            // Escape closes the window the same way the close picture does.
+            if (e.KeyChar == (char)Keys.Escape)
             {
-                base.Close();
+                this.Close();
             }
         }
 
@@ -213,30 +212,30 @@ namespace MultiBankExplorer.Presentation
             // The window is docked to the owner's right edge, with its top aligned to the owner's
             // top. For example, an owner at X=100 that is 1000 wide, with this window 250 wide,
             // gives x = 850.
-            int x = base.Owner.Location.X + (base.Owner.Size.Width - base.Width);
-            int y = base.Owner.Location.Y;
-            base.Location = new Point(x, y);
+            int x = this.Owner.Location.X + (this.Owner.Size.Width - this.Width);
+            int y = this.Owner.Location.Y;
+            this.Location = new Point(x, y);
             // The height follows the owner only when the owner is taller than 570. Otherwise a
-            // fixed height of 0x1e5 (485) is used.
-            if (base.Owner.Height > 570)
+            // fixed height of 485 is used.
+            if (this.Owner.Height > 570)
             {
-                base.Size = new Size(base.Width, base.Owner.Height);
+                this.Size = new Size(this.Width, this.Owner.Height);
             }
             else
             {
-                base.Size = new Size(base.Width, 0x1e5);
+                this.Size = new Size(this.Width, 485);
             }
             // Each added item is selected in turn, so after the loop the last open book is both
             // SelectedBook and the list selection.
-            foreach (Book current in MbeApp.bookcase.ActiveBooks)
+            foreach (Book book in MbeApp.bookcase.ActiveBooks)
             {
-                this.bookcaseActiveBooksLstBox.Items.Add(current.Name);
-                MbeApp.bookcase.SelectedBook = current;
+                this.bookcaseActiveBooksLstBox.Items.Add(book.Name);
+                MbeApp.bookcase.SelectedBook = book;
                 this.bookcaseActiveBooksLstBox.SelectedItem = this.bookcaseActiveBooksLstBox.Items[this.bookcaseActiveBooksLstBox.Items.Count - 1];
             }
-            foreach (Book book2 in MbeApp.bookcase.AvailableBooks)
+            foreach (Book book in MbeApp.bookcase.AvailableBooks)
             {
-                this.bookcaseAvailableBooksLstBox.Items.Add(book2.Name);
+                this.bookcaseAvailableBooksLstBox.Items.Add(book.Name);
                 this.bookcaseAvailableBooksLstBox.SelectedItem = this.bookcaseAvailableBooksLstBox.Items[this.bookcaseAvailableBooksLstBox.Items.Count - 1];
             }
             // The browsers are initialized with the data directory before the lists are rendered
@@ -254,16 +253,16 @@ namespace MultiBankExplorer.Presentation
                 // A right double-click re-docks the window 5 pixels in from the owner's right edge
                 // and 80 below its top. The height is reduced by 85 to match. For example, an
                 // owner 700 high gives a height of 615.
-                int x = base.Owner.Location.X + ((base.Owner.Size.Width - base.Width) - 5);
-                int y = base.Owner.Location.Y + 80;
-                base.Location = new Point(x, y);
-                if (base.Owner.Height > 570)
+                int x = this.Owner.Location.X + ((this.Owner.Size.Width - this.Width) - 5);
+                int y = this.Owner.Location.Y + 80;
+                this.Location = new Point(x, y);
+                if (this.Owner.Height > 570)
                 {
-                    base.Size = new Size(base.Width, base.Owner.Height - 85);
+                    this.Size = new Size(this.Width, this.Owner.Height - 85);
                 }
                 else
                 {
-                    base.Size = new Size(base.Width, 0x1e5);
+                    this.Size = new Size(this.Width, 485);
                 }
             }
         }
@@ -271,15 +270,11 @@ namespace MultiBankExplorer.Presentation
         private void htmlDocBottom_Click(object sender, HtmlElementEventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            string elementHtmlInnerText = string.Empty;
-            string elementHtmlId = string.Empty;
             int index = 0;
             // Clicks that land outside a list entry, where there is no Id or no text, only restore
             // the cursor.
             if ((this.bookBrowserBottom.ElementHTML.Id != null) && !string.IsNullOrEmpty(this.bookBrowserBottom.ElementHTML.InnerText))
             {
-                elementHtmlId = this.bookBrowserBottom.ElementHTML.Id;
-                elementHtmlInnerText = this.bookBrowserBottom.ElementHTML.InnerText;
                 try
                 {
                     // The list index is taken from the parent element's Id. If that Id is not a
@@ -305,13 +300,9 @@ namespace MultiBankExplorer.Presentation
         private void htmlDocTop_Click(object sender, HtmlElementEventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            string elementHtmlInnerText = string.Empty;
-            string elementHtmlId = string.Empty;
             int index = 0;
             if ((this.bookBrowserTop.ElementHTML.Id != null) && !string.IsNullOrEmpty(this.bookBrowserTop.ElementHTML.InnerText))
             {
-                elementHtmlId = this.bookBrowserTop.ElementHTML.Id;
-                elementHtmlInnerText = this.bookBrowserTop.ElementHTML.InnerText;
                 try
                 {
                     // As in the bottom view, the numeric Id of the parent element is the index
@@ -447,7 +438,6 @@ namespace MultiBankExplorer.Presentation
             }
         }
 
-        // Fields
         private static EventHandler ToolWindowFormClosingEvent;
     }
 }

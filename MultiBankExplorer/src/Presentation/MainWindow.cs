@@ -41,8 +41,8 @@ namespace MultiBankExplorer.Presentation
             this.ClientSize = new Size(900, 600);
             panel.Dock = DockStyle.Fill;
             panel.EdgeRadius = 15;
-            panel.ColorTop = Color.FromArgb(0xc2, 0xe8, 0xef);
-            panel.ColorBottom = Color.FromArgb(0x73, 0x8a, 150);
+            panel.ColorTop = Color.FromArgb(194, 232, 239);
+            panel.ColorBottom = Color.FromArgb(115, 138, 150);
             this.Controls.Add(panel);
             Place(keywordTxtBox, 15, 15, 250, 20, null);
             Place(searchBtn, 275, 13, 90, 24, "Search");
