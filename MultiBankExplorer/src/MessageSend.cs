@@ -100,8 +100,6 @@ namespace MultiBankExplorer
         {
             EnumWindows ew = new EnumWindows();
             ew.GetWindows();
-            EnumWindowsCollection ewc = ew.Items;
-            IntPtr hWnd = IntPtr.Zero;
             Process[] prs = Process.GetProcessesByName(app);
 
             if (prs.Length > 0)

@@ -42,14 +42,14 @@ namespace MultiBankExplorer.Data {
         /// </summary>
         internal Theme( string name ) {
             this.name = name;
-            string fileExt = name + ".mbt";
+            string fileName = name + ".mbt";
             DirectoryInfo mbeFilesDir = new DirectoryInfo(MbeSettings.ThemesDir);
             if ( !mbeFilesDir.Exists )
                 mbeFilesDir.Create();
 
             // Plain concatenation, so ThemesDir must end with a path separator. For example, a
             // ThemesDir ending in "\" and the name "Verbs" give "…\Verbs.mbt".
-            filePath = MbeSettings.ThemesDir + fileExt;
+            filePath = MbeSettings.ThemesDir + fileName;
 
             FileInfo themeFile = new FileInfo(filePath);
             if ( !themeFile.Exists ) {

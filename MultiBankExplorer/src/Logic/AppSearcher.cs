@@ -771,7 +771,7 @@ namespace MultiBankExplorer.Logic
             Keyword mediaKeyword = null; // vysledek
 
             // docasne ponechani deklarace a inicializace
-            string pom2 = this.searchedKeyword;
+            string savedSearchedKeyword = this.searchedKeyword;
 
             this.searchedKeyword = searchedKeyword;
             
@@ -825,7 +825,7 @@ namespace MultiBankExplorer.Logic
                 fileStream.Close();
             }
 
-            this.searchedKeyword = pom2; // docasny hack obraceni spravne hodnoty
+            this.searchedKeyword = savedSearchedKeyword; // docasny hack obraceni spravne hodnoty
             searchInSubstrings = pomSearchInSubstrings;
 
             return mediaKeyword;

@@ -211,7 +211,7 @@ namespace MultiBankExplorer.Logic {
                     writer.WriteStartElement("AvailableBooks");
                     foreach (Book book in AvailableBooks) {
                         writer.WriteStartElement("Book");
-                        writer.WriteElementString("FilePath", book.FileName.ToString());
+                        writer.WriteElementString("FilePath", book.FileName);
                         writer.WriteFullEndElement();
                     }
                     writer.WriteFullEndElement();
@@ -219,7 +219,7 @@ namespace MultiBankExplorer.Logic {
                     writer.WriteStartElement("ActiveBooks");
                     foreach (Book book in ActiveBooks) {
                         writer.WriteStartElement("Book");
-                        writer.WriteElementString("FilePath", book.FileName.ToString());
+                        writer.WriteElementString("FilePath", book.FileName);
                         writer.WriteFullEndElement();
                     }
 
@@ -378,7 +378,6 @@ namespace MultiBankExplorer.Logic {
                 activeBooks.RemoveAt(selectedBook.Priority);
                 selectedBook.Priority = (Byte)availableBooks.Count;
                 availableBooks.Add(selectedBook);
-                fileInfo = new FileInfo(selectedBook.FileName);
                 activeUserBooksCount--;
             }
         }

@@ -45,13 +45,10 @@ namespace MultiBankExplorer.Logic
 
                 stream.Seek(DataPos, SeekOrigin.Begin);
 
-                // This buffer is replaced on the next line by the decrypted array.
-                byte[] bufferForData = new byte[DataLen];
-
                 // The block index passed for decryption is the file offset divided by 16 KiB, e.g.
                 // offset 49152 gives block 3, so DataPos should fall inside the block that the
                 // data belongs to.
-                bufferForData = Utility.ByteArrayDecrypt(reader.ReadBytes((int)DataLen), DataPos / blockDataSize, DataLen);
+                byte[] bufferForData = Utility.ByteArrayDecrypt(reader.ReadBytes((int)DataLen), DataPos / blockDataSize, DataLen);
 
                 string readData = Utility.Utf8ToString(bufferForData);
 
@@ -128,16 +125,14 @@ namespace MultiBankExplorer.Logic
         /// </summary>
         protected static string PackSearchableWords(string text)
         {
-            string textTemp = text;
-
-            String[] stuff = textTemp.Split(' ');
+            String[] words = text.Split(' ');
             StringBuilder temp = new StringBuilder();
 
-            for (int i = 0; i < stuff.Length; i++)
+            for (int i = 0; i < words.Length; i++)
             {
-                if (!String.IsNullOrEmpty(stuff[i]))
+                if (!String.IsNullOrEmpty(words[i]))
                 {
-                    temp.Append("<SEARCHED>" + stuff[i] + "</SEARCHED> ");
+                    temp.Append("<SEARCHED>" + words[i] + "</SEARCHED> ");
                 }
             }
 

@@ -97,14 +97,14 @@ namespace MultiBankExplorer.Presentation {
         }
 
         /// <summary>
-        /// KeyPreview is on, so Escape (27) closes the window and Enter (13) runs the same save
+        /// KeyPreview is on, so Escape closes the window and Enter runs the same save
         /// steps as the button from any control.
         /// </summary>
         private void NewUserDictionaryToolWindow_KeyPress(object sender, KeyPressEventArgs e) {
-            if (e.KeyChar == 27) {
+            if (e.KeyChar == (char)Keys.Escape) {
                 this.Close();
             }
-            if (e.KeyChar == 13) {
+            if (e.KeyChar == (char)Keys.Enter) {
                 if (!String.IsNullOrEmpty(newUserDictionaryTitleTxtBox.Text.Trim())) {
                     string languageCode = "";
                     foreach (Language lang in MbeApp.settings.AvailableLanguages) {

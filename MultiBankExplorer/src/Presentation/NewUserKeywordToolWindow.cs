@@ -160,7 +160,7 @@ namespace MultiBankExplorer.Presentation
         {
             if (!String.IsNullOrEmpty(newUserKeywordKeywordTxtBox.Text.Trim()))
             {
-                MbeApp.userDictionaries.SelectedUserDictionary.AddKeyword(newUserKeywordKeywordTxtBox.Text.ToString(), newUserKeywordTranslationTxtBox.Text.ToString());
+                MbeApp.userDictionaries.SelectedUserDictionary.AddKeyword(newUserKeywordKeywordTxtBox.Text, newUserKeywordTranslationTxtBox.Text);
 
                 // Vymazu vstupni formular.
                 newUserKeywordKeywordTxtBox.Clear();
@@ -185,7 +185,7 @@ namespace MultiBankExplorer.Presentation
         private void NewUserKeywordToolWindow_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Zavrit okno pri stisknuti klavesy Esc.
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }

@@ -31,26 +31,26 @@ namespace MultiBankExplorer.Presentation {
 
         #region Events
         // Create the delegate reference.
-        static EventHandler t;
+        static EventHandler toolWindowFormClosing;
 
         // Define the event.
         internal static event EventHandler ToolWindowFormClosing {
             // Synchronized on a static accessor locks on the type. Handlers are static, so they
             // outlive any single window.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { t += value; }
+            add { toolWindowFormClosing += value; }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { t -= value; }
+            remove { toolWindowFormClosing -= value; }
         }
 
         // Wrap the event in a protected virtual method
         // to enable derived classes to raise the event.
         protected virtual void OnUserDictionariesClosing() {
             // Raise the event.
-            if(t != null) {
+            if(toolWindowFormClosing != null) {
                 // EventArgs is always null here, so handlers must not read it.
-                t(this, null);
+                toolWindowFormClosing(this, null);
             }
         }
         #endregion // EVENTS
@@ -268,9 +268,8 @@ namespace MultiBankExplorer.Presentation {
         }
 
         private void UserDictionariesToolWindow_KeyPress( object sender, KeyPressEventArgs e ) {
-            // Character 27 is Escape. The form sees it because KeyPreview is set in
-            // InitializeComponent.
-            if ( e.KeyChar == (char)27 ) {
+            // The form sees Escape because KeyPreview is set in InitializeComponent.
+            if ( e.KeyChar == (char)Keys.Escape ) {
                 Close();
             }
         }
