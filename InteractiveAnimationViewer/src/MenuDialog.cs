@@ -89,19 +89,18 @@ namespace InteractiveAnimationViewer
         {
             // Only launches when no process with that name exists; otherwise it does nothing, so
             // callers handle the running case themselves.
-            Process[] ProcessesPrehravac = Process.GetProcessesByName(app);
-            if (ProcessesPrehravac.Length <= 0)
+            Process[] processes = Process.GetProcessesByName(app);
+            if (processes.Length <= 0)
             {
                 // Start failures are swallowed, so callers carry on, and close the owner, even
                 // when nothing was launched.
                 try
                 {
-                    string par2 = paramToSend;
                     // The executable must sit in this program's base folder, named app plus
                     // ".exe".
-                    string prog2 = AppDomain.CurrentDomain.BaseDirectory + app + ".exe";
-                    ProcessStartInfo start2 = new ProcessStartInfo(prog2, par2);
-                    Process.Start(start2);
+                    string program = AppDomain.CurrentDomain.BaseDirectory + app + ".exe";
+                    ProcessStartInfo startInfo = new ProcessStartInfo(program, paramToSend);
+                    Process.Start(startInfo);
                     // Reached only when Process.Start did not throw.
                     Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 }
@@ -170,8 +169,8 @@ namespace InteractiveAnimationViewer
                 StartApp(IViewerSettings.MenuProcessName, "TelviLixGamesMainForm");
             else
             {
-                UnmanagedMethods FindWindow_Dictionary = new UnmanagedMethods();
-                FindWindow_Dictionary.SendWord(IViewerSettings.MenuProcessName, @"TelviLixGamesMainForm");
+                UnmanagedMethods FindWindow_Menu = new UnmanagedMethods();
+                FindWindow_Menu.SendWord(IViewerSettings.MenuProcessName, @"TelviLixGamesMainForm");
             }
             // Owner must be set, or this throws. Closing the owner also closes this owned dialog.
             this.Owner.Close();
